@@ -1,0 +1,11 @@
+using ActionGame.GameArtifacts.Models.Characters;
+using ActionGame.GameResources.Models;
+using Newtonsoft.Json;
+
+namespace ActionGame.GameArtifacts.Models.WeaponSprites
+{
+    public interface IWeaponSprite : IMoveableObject
+    {
+        bool IsExpired { get; set; }
+    }
+}

@@ -1,0 +1,65 @@
+using ActionGame.GameArtifacts.Intelligence.NonPlayerCharacterMovement;
+using ActionGame.GameArtifacts.Models.Characters;
+using ActionGame.GameArtifacts.Models.Game;
+using ActionGame.GameArtifacts.Operators.ObjectMover;
+
+namespace ActionGame.GameArtifacts.Factories
+{
+    /// <summary>
+    /// Movement Factory.
+    /// </summary>
+    public class MovementFactory
+    {
+        private GameData gameData;
+
+        public MovementFactory(GameData gameData)
+        {
+            this.gameData = gameData;
+        }
+
+        /// <summary>
+        /// Gets a movement.
+        /// </summary>
+        /// <param name="movementKey">The movement key.</param>
+        /// <param name="character">The character to be moved.</param>
+        /// <returns>A movement object.</returns>
+        public INonPlayerCharacterMovement GetMovement(int movementKey, ICharacter character)
+        {
+            INonPlayerCharacterMovement nonPlayerCharacterMovement = null;
+            if(movementKey == (int)MovementKey.FaceUpMovement)
+            {
+                nonPlayerCharacterMovement = new NoMotionMovement(NoMotionMovement.Direction.Up, character);
+            } else if(movementKey == (int)MovementKey.FaceDownMovement)
+            {
+                nonPlayerCharacterMovement = new NoMotionMovement(NoMotionMovement.Direction.Down, character);
+            } else if (movementKey == (int)MovementKey.FaceLeftMovement)
+            {
+                nonPlayerCharacterMovement = new NoMotionMovement(NoMotionMovement.Direction.Left, character);
+            } else if (movementKey == (int)MovementKey.FaceRightMovement)
+            {
+                nonPlayerCharacterMovement = new NoMotionMovement(NoMotionMovement.Direction.Right, character);
+            } else if (movementKey == (int)MovementKey.SlowRandomMovement)
+            {
+                nonPlayerCharacterMovement = new SlowRandomMotion(character);
+            } else if (movementKey == (int)MovementKey.FastRandomMovement)
+            {
+                nonPlayerCharacterMovement = new FastRandomMotion(character);
+            } else if (movementKey == (int)MovementKey.BossLeftStrafeMovement)
+            {
+                nonPlayerCharacterMovement = new BossStrafeMovement(character, Direction.Left);
+            } else if (movementKey == (int)MovementKey.BossRightStrafeMovement)
+            {
+                nonPlayerCharacterMovement = new BossStrafeMovement(character, Direction.Right);
+            }
+            else if (movementKey == (int)MovementKey.Mirror)
+            {
+                nonPlayerCharacterMovement = new MirrorPlayerMovement(character, this.gameData.GameState.Player);
+            } else if (movementKey == (int)MovementKey.TeleportMovement)
+            {
+                nonPlayerCharacterMovement = new TeleportMovement(character, this.gameData);
+            }
+
+            return nonPlayerCharacterMovement;
+        }
+    }
+}

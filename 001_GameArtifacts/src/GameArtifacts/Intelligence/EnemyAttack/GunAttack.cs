@@ -1,0 +1,75 @@
+using ActionGame.GameArtifacts.Models.Characters;
+using ActionGame.GameArtifacts.Models.Game;
+using ActionGame.GameArtifacts.Operators.Items;
+using ActionGame.RawResources.Manager;
+using Microsoft.Xna.Framework;
+using System.Collections.Generic;
+
+namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
+{
+    /// <summary>
+    /// Gun enemy attack.
+    /// </summary>
+    public class GunAttack : IEnemyAttack
+    {
+        /// <summary>
+        /// The user.
+        /// </summary>
+        private IBattleObject user;
+
+        /// <summary>
+        /// Raw content manager.
+        /// </summary>
+        private IRawContentManager rawContentManager;
+
+        /// <summary>
+        /// Game data.
+        /// </summary>
+        private GameData gameData;
+
+        /// <summary>
+        /// Attack speed.
+        /// </summary>
+        private double attackSpeed;
+
+        /// <summary>
+        /// Last attack performed.
+        /// </summary>
+        private System.TimeSpan lastAttack;
+
+        /// <summary>
+        /// Gun attack.
+        /// </summary>
+        /// <param name="user">The user.</param>
+        /// <param name="attackSpeed">Attack speed.</param>
+        /// <param name="rawContentManager">Raw content manager.</param>
+        /// <param name="gameData">Game data.</param>
+        public GunAttack(IBattleObject user, double attackSpeed, IRawContentManager rawContentManager, GameData gameData)
+        {
+            this.user = user;
+            this.rawContentManager = rawContentManager;
+            this.gameData = gameData;
+            this.attackSpeed = attackSpeed;
+        }
+
+        /// <summary>
+        /// Perform attack.
+        /// </summary>
+        /// <param name="gameTime">Game time.</param>
+        public void Act(GameTime gameTime)
+        {
+            if ((gameTime.TotalGameTime - lastAttack).TotalSeconds > this.attackSpeed)
+            {
+                IList<IBattleObject> affected = new List<IBattleObject>();
+                foreach (Enemy enemy in this.gameData.GameState.ActiveEnemies)
+                {
+                    affected.Add(enemy);
+                }
+                
+                GunShooter gunPunch = new GunShooter(externalContent: this.rawContentManager, gameData: this.gameData, AffectsEnemies: true, attack: this.user.CharacterStats.Attack, affectedCharacters: affected);
+                gunPunch.Do(this.user);
+                this.lastAttack = gameTime.TotalGameTime;
+            }
+        }
+    }
+}

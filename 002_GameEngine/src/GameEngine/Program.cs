@@ -1,0 +1,20 @@
+using System;
+
+namespace ActionGame
+{
+    /// <summary>
+    /// The main class.
+    /// </summary>
+    public static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            using (var game = new GameEngine())
+                game.Run();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ActionGame.GameResources.Models
+{
+    public class ItemContainer
+    {
+        public int ItemKey { get; set; }
+        public int? Quantity { get; set; }
+        public double ChanceToDrop { get; set; }
+    }
+}

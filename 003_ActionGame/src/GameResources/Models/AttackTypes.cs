@@ -1,0 +1,14 @@
+namespace ActionGame.GameResources.Models
+{
+    public enum AttackTypes
+    {
+        Bash,
+        Claw,
+        Slash,
+        FlameThrow,
+        Gun,
+        EnergyGun,
+        Axe,
+        Dynamite
+    }
+}
