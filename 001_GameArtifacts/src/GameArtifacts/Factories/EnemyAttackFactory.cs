@@ -1,6 +1,7 @@
 using ActionGame.GameArtifacts.Intelligence.EnemyAttack;
 using ActionGame.GameArtifacts.Models.Characters;
 using ActionGame.GameArtifacts.Models.Game;
+using ActionGame.GameResources.Models;
 using ActionGame.RawResources.Manager;
 
 namespace ActionGame.GameArtifacts.Factories
@@ -30,42 +31,42 @@ namespace ActionGame.GameArtifacts.Factories
         public IEnemyAttack GetAttack(int attackKey, IBattleObject user, double attackSpeed)
         {
             IEnemyAttack enemyAttack = null;
-            if(attackKey == (int)EnemyAttackKey.PunchAttack)
+            if(attackKey == (int)AttackTypes.Bash)
             {
                 enemyAttack = new BashAttack(user, attackSpeed, this.rawContentManager, this.gameData);
             } 
             
-            if(attackKey == (int)EnemyAttackKey.ClawAttack)
+            if(attackKey == (int)AttackTypes.Claw)
             {
                 enemyAttack = new ClawAttack(user, attackSpeed, this.rawContentManager, this.gameData);
             }
 
-            if (attackKey == (int)EnemyAttackKey.SlashAttack)
+            if (attackKey == (int)AttackTypes.Slash)
             {
                 enemyAttack = new SlashAttack(user, attackSpeed, this.rawContentManager, this.gameData);
             }
 
-            if (attackKey == (int)EnemyAttackKey.FireThrowerAttack)
+            if (attackKey == (int)AttackTypes.FlameThrow)
             {
                 enemyAttack = new FireThrowerAttack(user, attackSpeed, this.rawContentManager, this.gameData);
             }
 
-            if (attackKey == (int)EnemyAttackKey.GunAttack)
+            if (attackKey == (int)AttackTypes.Gun)
             {
                 enemyAttack = new GunAttack(user, attackSpeed, this.rawContentManager, this.gameData);
             }
 
-            if (attackKey == (int)EnemyAttackKey.EnergyGunAttack)
+            if (attackKey == (int)AttackTypes.EnergyGun)
             {
                 enemyAttack = new EnergyGunAttack(user, attackSpeed, this.rawContentManager, this.gameData);
             }
 
-            if (attackKey == (int)EnemyAttackKey.AxeAttack)
+            if (attackKey == (int)AttackTypes.Axe)
             {
                 enemyAttack = new AxeAttack(user, attackSpeed, this.rawContentManager, this.gameData);
             }
 
-            if (attackKey == (int)EnemyAttackKey.Dynamite)
+            if (attackKey == (int)AttackTypes.Dynamite)
             {
                 enemyAttack = new DynamiteAttack(user, attackSpeed, this.rawContentManager, this.gameData);
             }

@@ -71,7 +71,7 @@ namespace ActionGame.GameArtifacts.Factories
 
             Item itemReceived = null;
             itemReceived = new Item(this.gameContentManager.ItemDefinitionRepository.GetContent(2), rawContentManager);
-            result.GameState.Player.Inventory.AddItem(itemReceived);
+            result.GameState.Player.Inventory.AddItem(itemReceived, null);
 
             if(noLoadAfter)
             {

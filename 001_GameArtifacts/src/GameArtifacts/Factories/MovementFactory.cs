@@ -1,7 +1,8 @@
 using ActionGame.GameArtifacts.Intelligence.NonPlayerCharacterMovement;
 using ActionGame.GameArtifacts.Models.Characters;
 using ActionGame.GameArtifacts.Models.Game;
-using ActionGame.GameArtifacts.Operators.ObjectMover;
+using ActionGame.GameResources.Models;
+using static ActionGame.GameArtifacts.Operators.ObjectMover;
 
 namespace ActionGame.GameArtifacts.Factories
 {
@@ -26,35 +27,35 @@ namespace ActionGame.GameArtifacts.Factories
         public INonPlayerCharacterMovement GetMovement(int movementKey, ICharacter character)
         {
             INonPlayerCharacterMovement nonPlayerCharacterMovement = null;
-            if(movementKey == (int)MovementKey.FaceUpMovement)
+            if(movementKey == (int)MovementTypes.NoMotion_Up)
             {
                 nonPlayerCharacterMovement = new NoMotionMovement(NoMotionMovement.Direction.Up, character);
-            } else if(movementKey == (int)MovementKey.FaceDownMovement)
+            } else if(movementKey == (int)MovementTypes.NoMotion_Down)
             {
                 nonPlayerCharacterMovement = new NoMotionMovement(NoMotionMovement.Direction.Down, character);
-            } else if (movementKey == (int)MovementKey.FaceLeftMovement)
+            } else if (movementKey == (int)MovementTypes.NoMotion_Left)
             {
                 nonPlayerCharacterMovement = new NoMotionMovement(NoMotionMovement.Direction.Left, character);
-            } else if (movementKey == (int)MovementKey.FaceRightMovement)
+            } else if (movementKey == (int)MovementTypes.NoMotion_Right)
             {
                 nonPlayerCharacterMovement = new NoMotionMovement(NoMotionMovement.Direction.Right, character);
-            } else if (movementKey == (int)MovementKey.SlowRandomMovement)
+            } else if (movementKey == (int)MovementTypes.SlowRandom)
             {
                 nonPlayerCharacterMovement = new SlowRandomMotion(character);
-            } else if (movementKey == (int)MovementKey.FastRandomMovement)
+            } else if (movementKey == (int)MovementTypes.FastRandom)
             {
                 nonPlayerCharacterMovement = new FastRandomMotion(character);
-            } else if (movementKey == (int)MovementKey.BossLeftStrafeMovement)
+            } else if (movementKey == (int)MovementTypes.BossStrafeFaceLeft)
             {
                 nonPlayerCharacterMovement = new BossStrafeMovement(character, Direction.Left);
-            } else if (movementKey == (int)MovementKey.BossRightStrafeMovement)
+            } else if (movementKey == (int)MovementTypes.BossStrafeFaceRight)
             {
                 nonPlayerCharacterMovement = new BossStrafeMovement(character, Direction.Right);
             }
-            else if (movementKey == (int)MovementKey.Mirror)
+            else if (movementKey == (int)MovementTypes.MirrorPlayer)
             {
                 nonPlayerCharacterMovement = new MirrorPlayerMovement(character, this.gameData.GameState.Player);
-            } else if (movementKey == (int)MovementKey.TeleportMovement)
+            } else if (movementKey == (int)MovementTypes.Teleport)
             {
                 nonPlayerCharacterMovement = new TeleportMovement(character, this.gameData);
             }

@@ -20,67 +20,67 @@ namespace ActionGame.GameArtifacts.Operators
             Rectangle playerArea = player.GetDamageCollisionArea();
             int distanceToCheck = 16;
 
-            if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingDown1)
+            if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Down)
             {
                 playerArea.Y += distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingDown2)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Down_1)
             {
                 playerArea.Y += distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingDown3)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Down_2)
             {
                 playerArea.Y += distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingDown4)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Down_3)
             {
                 playerArea.Y += distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingUp1)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Up)
             {
                 playerArea.Y -= distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingUp2)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Up_1)
             {
                 playerArea.Y -= distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingUp3)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Up_2)
             {
                 playerArea.Y -= distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingUp4)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Up_3)
             {
                 playerArea.Y -= distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingRight1)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Right)
             {
                 playerArea.X += distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingRight2)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Right_1)
             {
                 playerArea.X += distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingRight3)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Right_2)
             {
                 playerArea.X += distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingRight4)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Right_3)
             {
                 playerArea.X += distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingLeft1)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Left)
             {
                 playerArea.X -= distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingLeft2)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Left_1)
             {
                 playerArea.X -= distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingLeft3)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Left_2)
             {
                 playerArea.X -= distanceToCheck;
             }
-            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.WalkingLeft4)
+            else if (player.CharacterSet.CurrentFrame == CharacterSet.Frame.Left_3)
             {
                 playerArea.X -= distanceToCheck;
             }

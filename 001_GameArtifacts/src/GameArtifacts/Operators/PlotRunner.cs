@@ -40,7 +40,7 @@ namespace ActionGame.GameArtifacts.Operators
 
                     gameState.ActivatedPlotItem = npc.Plot[i];
 
-                    if (gameState.ActivatedPlotItem.Type == PlotItem.Types.Dialog)
+                    if (gameState.ActivatedPlotItem.Type == PlotItem.Types.Text)
                     {
                         iterate = false;
                     }

@@ -21,30 +21,30 @@ namespace ActionGame.GameArtifacts.Intelligence.NonPlayerCharacterMovement
 
             if (direction == Direction.Up)
             {
-                if (character.CharacterSet.CurrentFrame != CharacterSet.Frame.UpFacing)
+                if (character.CharacterSet.CurrentFrame != CharacterSet.Frame.Up)
                 {
-                    character.CharacterSet.CurrentFrame = CharacterSet.Frame.UpFacing;
+                    character.CharacterSet.CurrentFrame = CharacterSet.Frame.Up;
                 }
             }
             else if (direction == Direction.Down)
             {
-                if (character.CharacterSet.CurrentFrame != CharacterSet.Frame.DownFacing)
+                if (character.CharacterSet.CurrentFrame != CharacterSet.Frame.Down)
                 {
-                    character.CharacterSet.CurrentFrame = CharacterSet.Frame.DownFacing;
+                    character.CharacterSet.CurrentFrame = CharacterSet.Frame.Down;
                 }
             }
             else if (direction == Direction.Left)
             {
-                if (character.CharacterSet.CurrentFrame != CharacterSet.Frame.LeftFacing)
+                if (character.CharacterSet.CurrentFrame != CharacterSet.Frame.Left)
                 {
-                    character.CharacterSet.CurrentFrame = CharacterSet.Frame.LeftFacing;
+                    character.CharacterSet.CurrentFrame = CharacterSet.Frame.Left;
                 }
             }
             else if (direction == Direction.Right)
             {
-                if (character.CharacterSet.CurrentFrame != CharacterSet.Frame.RightFacing)
+                if (character.CharacterSet.CurrentFrame != CharacterSet.Frame.Right)
                 {
-                    character.CharacterSet.CurrentFrame = CharacterSet.Frame.RightFacing;
+                    character.CharacterSet.CurrentFrame = CharacterSet.Frame.Right;
                 }
             }
         }

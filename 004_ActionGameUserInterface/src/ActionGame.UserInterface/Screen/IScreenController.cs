@@ -22,7 +22,7 @@ namespace ActionGame.UserInterface.Screen
 
         void Exit();
 
-        void ChangeScreen(ScreenType screenType);
+        void ChangeScreen(Screen.ScreenType screenType);
 
     }
 }

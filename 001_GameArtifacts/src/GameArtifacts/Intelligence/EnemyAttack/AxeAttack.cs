@@ -64,7 +64,7 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
 
                 if (fieldFacing.PlayerIsInRange())
                 {
-                    AxeSlasher bashPuncher = new AxeSlasher(externalContent: this.rawContentManager, gameData: this.gameData, AffectsEnemies: true, attack: this.user.CharacterStats.Attack);
+                    AxeSlasher bashPuncher = new AxeSlasher(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack);
                     bashPuncher.Do(this.user);
                     this.lastAttack = gameTime.TotalGameTime;
                 }

@@ -64,7 +64,7 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
 
                 if (fieldFacing.PlayerIsInRange())
                 {
-                    Puncher bashPuncher = new Puncher(externalContent: this.rawContentManager, gameData: this.gameData, AffectsEnemies: false);
+                    Puncher bashPuncher = new Puncher(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: false);
                     bashPuncher.Do(this.user);
                     this.lastAttack = gameTime.TotalGameTime;
                 }

@@ -64,7 +64,7 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
 
                 if (fieldFacing.PlayerIsInRange())
                 {
-                    Clawer clawer = new Clawer(externalContent: this.rawContentManager, gameData: this.gameData, AffectsEnemies: true, attack: this.user.CharacterStats.Attack);
+                    Clawer clawer = new Clawer(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack);
                     clawer.Do(this.user);
                     this.lastAttack = gameTime.TotalGameTime;
                 }

@@ -65,7 +65,7 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
                 {
                     affected.Add(enemy);
                 }
-                DynamiteThrower dynamiteThrower = new DynamiteThrower(externalContent: this.rawContentManager, gameData: this.gameData, AffectsEnemies: true, attack: this.user.CharacterStats.Attack, affectedCharacters: affected);
+                DynamiteThrower dynamiteThrower = new DynamiteThrower(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack, ignoredObjects: affected);
                 dynamiteThrower.Do(this.user);
                 this.lastAttack = gameTime.TotalGameTime;
             }

@@ -67,7 +67,7 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
                     affected.Add(enemy);
                 }
                 
-                EnergyGunShooter gunPunch = new EnergyGunShooter(externalContent: this.rawContentManager, gameData: this.gameData, AffectsEnemies: true, attack: this.user.CharacterStats.Attack, affectedCharacters: affected);
+                EnergyGunShooter gunPunch = new EnergyGunShooter(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack, ignoredObjects: affected);
                 gunPunch.Do(this.user);
                 this.lastAttack = gameTime.TotalGameTime;
             }

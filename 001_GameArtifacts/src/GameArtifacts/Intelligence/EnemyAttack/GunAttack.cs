@@ -66,7 +66,7 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
                     affected.Add(enemy);
                 }
                 
-                GunShooter gunPunch = new GunShooter(externalContent: this.rawContentManager, gameData: this.gameData, AffectsEnemies: true, attack: this.user.CharacterStats.Attack, affectedCharacters: affected);
+                GunShooter gunPunch = new GunShooter(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack, ignoredObjects: affected);
                 gunPunch.Do(this.user);
                 this.lastAttack = gameTime.TotalGameTime;
             }

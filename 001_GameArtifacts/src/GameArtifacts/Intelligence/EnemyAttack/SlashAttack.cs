@@ -64,7 +64,7 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
 
                 if (fieldFacing.PlayerIsInRange())
                 {
-                    Slasher slasher = new Slasher(externalContent: this.rawContentManager, gameData: this.gameData, AffectsEnemies: true, attack: this.user.CharacterStats.Attack);
+                    Slasher slasher = new Slasher(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack);
                     slasher.Do(this.user);
                     this.lastAttack = gameTime.TotalGameTime;
                 }

@@ -1,5 +1,6 @@
 using ActionGame.GameArtifacts.Models.Characters;
-using ActionGame.GameArtifacts.Operators.ObjectMover;
+using ActionGame.GameArtifacts.Operators;
+using static ActionGame.GameArtifacts.Operators.ObjectMover;
 using Microsoft.Xna.Framework;
 using System;
 

@@ -74,7 +74,7 @@ namespace ActionGame.UserInterface.Screen
                     {
                         this.screenController.LastKeyboardInputTime = gameTime.TotalGameTime;
 
-                        new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.Contact);
+                        new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.Command);
 
                         PlotRunner plotRunner = new PlotRunner(this.screenController.GameData);
                         plotRunner.GoToNextItem();
@@ -106,14 +106,14 @@ namespace ActionGame.UserInterface.Screen
                         if (Keyboard.GetState().IsKeyDown(Keys.Up))
                         {
                             new ObjectMover(this.screenController.GameData.GameState.Player).Move(ObjectMover.Direction.Up);
-                            new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.PlayerMove);
+                            new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.Touch);
 
                             this.lastMoveInputTime = gameTime.TotalGameTime;
                         }
                         else if (Keyboard.GetState().IsKeyDown(Keys.Down))
                         {
                             new ObjectMover(this.screenController.GameData.GameState.Player).Move(ObjectMover.Direction.Down);
-                            new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.PlayerMove);
+                            new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.Touch);
 
                             this.lastMoveInputTime = gameTime.TotalGameTime;
                         }
@@ -121,14 +121,14 @@ namespace ActionGame.UserInterface.Screen
                         if (Keyboard.GetState().IsKeyDown(Keys.Left))
                         {
                             new ObjectMover(this.screenController.GameData.GameState.Player).Move(ObjectMover.Direction.Left);
-                            new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.PlayerMove);
+                            new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.Touch);
 
                             this.lastMoveInputTime = gameTime.TotalGameTime;
                         }
                         else if (Keyboard.GetState().IsKeyDown(Keys.Right))
                         {
                             new ObjectMover(this.screenController.GameData.GameState.Player).Move(ObjectMover.Direction.Right);
-                            new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.PlayerMove);
+                            new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.Touch);
 
                             this.lastMoveInputTime = gameTime.TotalGameTime;
                         }

@@ -1,0 +1,7 @@
+namespace ActionGame.RawResources.Manager
+{
+    public enum FontType
+    {
+        UiControl
+    }
+}
