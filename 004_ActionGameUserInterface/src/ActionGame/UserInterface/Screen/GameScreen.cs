@@ -57,6 +57,7 @@ namespace ActionGame.UserInterface.Screen
             if (this.gameViewer.GameData.GameState.Player.CharacterStats.Health <= 0)
             {
                 this.screenController.ChangeScreen(ScreenType.GameOver);
+                return;
             }
 
             if (Keyboard.GetState().IsKeyDown(Keys.Space))
