@@ -108,6 +108,7 @@ namespace ActionGame.UserInterface.Screen
                         {
                             new ObjectMover(this.screenController.GameData.GameState.Player).Move(ObjectMover.Direction.Up);
                             new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.Touch);
+                            new PlotRunner(this.screenController.GameData).GoToNextItem();
 
                             this.lastMoveInputTime = gameTime.TotalGameTime;
                         }
@@ -115,6 +116,7 @@ namespace ActionGame.UserInterface.Screen
                         {
                             new ObjectMover(this.screenController.GameData.GameState.Player).Move(ObjectMover.Direction.Down);
                             new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.Touch);
+                            new PlotRunner(this.screenController.GameData).GoToNextItem();
 
                             this.lastMoveInputTime = gameTime.TotalGameTime;
                         }
@@ -123,6 +125,7 @@ namespace ActionGame.UserInterface.Screen
                         {
                             new ObjectMover(this.screenController.GameData.GameState.Player).Move(ObjectMover.Direction.Left);
                             new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.Touch);
+                            new PlotRunner(this.screenController.GameData).GoToNextItem();
 
                             this.lastMoveInputTime = gameTime.TotalGameTime;
                         }
@@ -130,6 +133,7 @@ namespace ActionGame.UserInterface.Screen
                         {
                             new ObjectMover(this.screenController.GameData.GameState.Player).Move(ObjectMover.Direction.Right);
                             new NonPlayerCharacterActivator(this.screenController.GameData).ActivateNonPlayerCharacter(GameResources.Models.NonPlayerCharacterDefinition.Activation.Touch);
+                            new PlotRunner(this.screenController.GameData).GoToNextItem();
 
                             this.lastMoveInputTime = gameTime.TotalGameTime;
                         }
