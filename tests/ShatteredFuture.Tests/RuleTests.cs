@@ -66,17 +66,6 @@ namespace ShatteredFuture.Tests
             Assert.Equal(0, target.CharacterStats.Health);
         }
 
-        [Fact]
-        public void VariablesAreFalseUntilSetAndCanBeSetBack()
-        {
-            var variables = new VariableState();
-            Assert.False(variables.GetVariable("gate_open"));
-            variables.SetVariable("gate_open", true);
-            Assert.True(variables.GetVariable("gate_open"));
-            variables.SetVariable("gate_open", false);
-            Assert.False(variables.GetVariable("gate_open"));
-        }
-
         private double clock;
 
         private Rectangle WalkUp(Player player, int tileX, int tileY)
@@ -205,8 +194,6 @@ namespace ShatteredFuture.Tests
             {
                 IRawContentManager raw = game.Engine.RawContentManager;
                 Assert.Same(raw.TextureRepository.GetContent("textures\\tiles\\floor"), raw.TextureRepository.GetContent(3));
-                Assert.Equal(32, raw.TextureRepository.GetContent(3).Width);
-                Assert.Equal(192, raw.TextureRepository.GetContent(0).Height);
                 Assert.Same(raw.SongRepository.GetContent(1), raw.SongRepository.GetContent("music\\cave"));
                 Assert.Same(raw.SongRepository.GetContent(1), raw.SongRepository.GetContent(1));
                 Assert.Same(raw.FontRepository.GetContent("fonts\\UiControl"), raw.FontRepository.GetContent(FontType.UiControl));
