@@ -70,6 +70,9 @@ namespace ShatteredFuture.Tests
                 mainMenu.Controls.SelectPrev();
                 Assert.Same(FindButton(mainMenu, "Close"), mainMenu.Controls.GetSelected());
 
+                var button = new Button { Location = new Rectangle(100, 50, 200, 30), Text = "Go" };
+                Assert.Equal(new Vector2(184, 58), typeof(Button).GetField("textLocation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(button));
+
                 game.NewGame();
                 game.Engine.ChangeScreen(Screen.ScreenType.GameMenu);
                 Screen gameMenu = game.GetScreen(Screen.ScreenType.GameMenu);

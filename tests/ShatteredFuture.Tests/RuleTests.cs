@@ -64,6 +64,9 @@ namespace ShatteredFuture.Tests
             Assert.Equal(30, target.CharacterStats.Health);
             damager.Do(100, target);
             Assert.Equal(0, target.CharacterStats.Health);
+            target.CharacterStats.Health = 30;
+            Assert.Equal(0, damager.Do(2, target));
+            Assert.Equal(30, target.CharacterStats.Health);
         }
 
         private double clock;

@@ -33,6 +33,11 @@ namespace ActionGame.UserInterface.Control
         private Rectangle location;
 
         /// <summary>
+        /// The text.
+        /// </summary>
+        private string text;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="Button"/> class.
         /// </summary>
         public Button()
@@ -68,7 +73,19 @@ namespace ActionGame.UserInterface.Control
         /// Gets or sets the text.
         /// </summary>
         /// <value>The text.</value>
-        public string Text { get; set; }
+        public string Text
+        {
+            get
+            {
+                return this.text;
+            }
+
+            set
+            {
+                this.text = value;
+                this.textLocation = this.GetBestTextLocation();
+            }
+        }
 
         /// <summary>
         /// Gets or sets the texture pressed.
@@ -193,7 +210,7 @@ namespace ActionGame.UserInterface.Control
             Vector2 bestLocation = new Vector2(this.Location.X, this.Location.Y);
 
             bestLocation.Y += 8;
-            bestLocation.X += (this.Location.Width / 2) - (this.Text.Length * 8);
+            bestLocation.X += (this.Location.Width / 2) - ((this.Text?.Length ?? 0) * 8);
 
             return bestLocation;
         }   

@@ -13,7 +13,7 @@ namespace ActionGame.GameArtifacts.Operators.Characters
             int damageDone = 0;
             if(attack > 0)
             {
-                damageDone = attack - target.CharacterStats.Defence;
+                damageDone = System.Math.Max(attack - target.CharacterStats.Defence, 0);
 
                 target.CharacterStats.Health -= damageDone;
                 if(target.CharacterStats.Health < 0)
