@@ -49,7 +49,7 @@ namespace ActionGame.GameArtifacts.Factories
 
             GameState gameState = new GameState();
             result.GameState = gameState;
-            PlayerDefinition playerDefinition = this.gameContentManager.PlayerDefinition.GetContent(0);
+            PlayerDefinition playerDefinition = this.gameContentManager.PlayerDefinitionRepository.GetContent(0);
             gameState.Player = new ActionGame.GameArtifacts.Models.Characters.Player(result);
             gameState.Player.CharacterSet = this.gameContentManager.CharacterSetRepository.GetContent(0).Copy();
             gameState.Player.WorldPosition = new GameResources.Models.WorldPosition()

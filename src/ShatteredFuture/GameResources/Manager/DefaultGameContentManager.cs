@@ -9,7 +9,7 @@ namespace ActionGame.GameResources.Manager
         public IGameContentRepository<TileSet> TileSetRepository { get; private set; }
         public IGameContentRepository<CharacterSet> CharacterSetRepository { get; private set; }
         public IGameContentRepository<WorldMap> WorldMapRepository { get; private set; }
-        public IGameContentRepository<PlayerDefinition> PlayerDefinition { get; private set; }
+        public IGameContentRepository<PlayerDefinition> PlayerDefinitionRepository { get; private set; }
         public IGameContentRepository<ItemDefinition> ItemDefinitionRepository { get; private set; }
         public IGameContentRepository<EnemyDefinition> EnemyDefinitionRepository { get; private set; }
 
@@ -18,7 +18,7 @@ namespace ActionGame.GameResources.Manager
         {
             TileSetRepository = new FileTileSetRepository(rawContentManager, "tilesets.csv");
             CharacterSetRepository = new FileCharacterSetRepository(rawContentManager, "charactersets.csv");
-            PlayerDefinition = new FilePlayerDefinitionRepository("player.csv");
+            PlayerDefinitionRepository = new FilePlayerDefinitionRepository("player.csv");
             ItemDefinitionRepository = new FileItemDefinitionRepository("items.csv");
             EnemyDefinitionRepository = new FileEnemyDefinitionRepository("enemies.csv");
             WorldMapRepository = new FileWorldMapRepository(this, "worldmaps.csv");

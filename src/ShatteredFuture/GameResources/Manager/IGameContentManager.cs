@@ -8,7 +8,7 @@ namespace ActionGame.GameResources.Manager
         IGameContentRepository<TileSet> TileSetRepository { get; }
         IGameContentRepository<CharacterSet> CharacterSetRepository { get; }
         IGameContentRepository<WorldMap> WorldMapRepository { get; }
-        IGameContentRepository<PlayerDefinition> PlayerDefinition { get; }
+        IGameContentRepository<PlayerDefinition> PlayerDefinitionRepository { get; }
         IGameContentRepository<ItemDefinition> ItemDefinitionRepository { get; }
         IGameContentRepository<EnemyDefinition> EnemyDefinitionRepository { get; }
     }

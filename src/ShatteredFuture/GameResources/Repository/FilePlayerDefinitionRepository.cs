@@ -19,14 +19,14 @@ namespace ActionGame.GameResources.Repository
 
         public PlayerDefinition GetContent(int key)
         {
-            PlayerDefinition itemDefinition = null;
+            PlayerDefinition playerDefinition = null;
 
             if (ContentByKey.ContainsKey(key))
             {
-                itemDefinition = ContentByKey[key];
+                playerDefinition = ContentByKey[key];
             }
 
-            return itemDefinition;
+            return playerDefinition;
         }
 
         public IList<int> GetKeys()

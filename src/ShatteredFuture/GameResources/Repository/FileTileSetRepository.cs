@@ -75,26 +75,26 @@ namespace ActionGame.GameResources.Repository
 
         private void LoadContent(string[] lineContents)
         {
-            TileSetDefinition tileSetDefintion = new TileSetDefinition();
+            TileSetDefinition tileSetDefinition = new TileSetDefinition();
 
-            tileSetDefintion.Key = int.Parse(lineContents[0]);
-            tileSetDefintion.TextureKey = int.Parse(lineContents[1]);
-            tileSetDefintion.X = int.Parse(lineContents[2]);
-            tileSetDefintion.Y = int.Parse(lineContents[3]);
-            tileSetDefintion.Width = int.Parse(lineContents[4]);
-            tileSetDefintion.Height = int.Parse(lineContents[5]);            
-            tileSetDefintion.Passable = bool.Parse(lineContents[6]);
+            tileSetDefinition.Key = int.Parse(lineContents[0]);
+            tileSetDefinition.TextureKey = int.Parse(lineContents[1]);
+            tileSetDefinition.X = int.Parse(lineContents[2]);
+            tileSetDefinition.Y = int.Parse(lineContents[3]);
+            tileSetDefinition.Width = int.Parse(lineContents[4]);
+            tileSetDefinition.Height = int.Parse(lineContents[5]);            
+            tileSetDefinition.Passable = bool.Parse(lineContents[6]);
             if (!lineContents[7].Equals(""))
             {
-                tileSetDefintion.AnimationSequence = new List<int>(System.Array.ConvertAll<string, int>(lineContents[7].Split('|'), int.Parse));
+                tileSetDefinition.AnimationSequence = new List<int>(System.Array.ConvertAll<string, int>(lineContents[7].Split('|'), int.Parse));
             } 
             else
             {
-                tileSetDefintion.AnimationSequence = new List<int>();
+                tileSetDefinition.AnimationSequence = new List<int>();
             }
 
-            DefinitionsByKey.Add(tileSetDefintion.Key, tileSetDefintion);
-            Keys.Add(tileSetDefintion.Key);
+            DefinitionsByKey.Add(tileSetDefinition.Key, tileSetDefinition);
+            Keys.Add(tileSetDefinition.Key);
         }
 
         private TileSet LoadDefinition(TileSetDefinition definition)

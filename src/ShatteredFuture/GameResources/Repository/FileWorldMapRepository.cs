@@ -25,14 +25,14 @@ namespace ActionGame.GameResources.Repository
 
         public WorldMap GetContent(int key)
         {
-            WorldMap tileSet = null;
+            WorldMap worldMap = null;
 
             if (ContentByKey.ContainsKey(key))
             {
-                tileSet = ContentByKey[key];
+                worldMap = ContentByKey[key];
             }
 
-            return tileSet;
+            return worldMap;
         }
 
         public IList<int> GetKeys()
