@@ -171,13 +171,13 @@ namespace ActionGame.GameArtifacts.Operators
             {
                 foreach (NonPlayerCharacter nonPlayerCharacter in gameState.ActiveNonPlayerCharacters)
                 {
-                    if ((object)this.moveableObject != nonPlayerCharacter && !this.IgnoreObjects.Contains(nonPlayerCharacter) && newLocationArea.Intersects(nonPlayerCharacter.GetCurrentCollisionArea()))
+                    if (this.moveableObject != nonPlayerCharacter && !this.IgnoreObjects.Contains(nonPlayerCharacter) && newLocationArea.Intersects(nonPlayerCharacter.GetCurrentCollisionArea()))
                     {
                         return false;
                     }
                 }
 
-                if ((object)this.moveableObject != gameState.Player && !this.IgnoreObjects.Contains(gameState.Player) && newLocationArea.Intersects(this.gameState.Player.GetCurrentCollisionArea()))
+                if (this.moveableObject != gameState.Player && !this.IgnoreObjects.Contains(gameState.Player) && newLocationArea.Intersects(this.gameState.Player.GetCurrentCollisionArea()))
                 {
                     return false;
                 }
@@ -185,7 +185,7 @@ namespace ActionGame.GameArtifacts.Operators
                 {
                     foreach (Enemy enemy in gameState.ActiveEnemies)
                     {
-                        if ((object)this.moveableObject != enemy && !this.IgnoreObjects.Contains(enemy) && newLocationArea.Intersects(enemy.GetCurrentCollisionArea()))
+                        if (this.moveableObject != enemy && !this.IgnoreObjects.Contains(enemy) && newLocationArea.Intersects(enemy.GetCurrentCollisionArea()))
                         {
                             return false;
                         }

@@ -71,7 +71,7 @@ namespace ActionGame.GameArtifacts.Models.Characters
             int width = TileSet.DRAW_WIDTH;
             int newWidth = (int)(width * .875);
             int newHeight = (int)(width * .5);
-            return new Rectangle((int)(x + (width - newWidth) / 2), y - newHeight, newWidth, newHeight);
+            return new Rectangle(x + (width - newWidth) / 2, y - newHeight, newWidth, newHeight);
         }
 
         public Rectangle GetCurrentCollisionArea()
@@ -85,9 +85,9 @@ namespace ActionGame.GameArtifacts.Models.Characters
             int x = WorldPosition.PositionX;
             int y = WorldPosition.PositionY;
             int width = TileSet.DRAW_WIDTH;
-            int newWidth = (int)(width * 1);
-            int newHeight = (int)(width * 1);
-            return new Rectangle((int)(x + (width - newWidth) / 2), y - newHeight, newWidth, newHeight);
+            int newWidth = width * 1;
+            int newHeight = width * 1;
+            return new Rectangle(x + (width - newWidth) / 2, y - newHeight, newWidth, newHeight);
         }
 
         public Rectangle GetDrawArea()
@@ -95,8 +95,8 @@ namespace ActionGame.GameArtifacts.Models.Characters
             int x = WorldPosition.PositionX;
             int y = WorldPosition.PositionY;
             int width = TileSet.DRAW_WIDTH;
-            int newWidth = (int)(width * 1);
-            int newHeight = (int)(width * 2);
+            int newWidth = width * 1;
+            int newHeight = width * 2;
             return new Rectangle(x + (width - newWidth), y - newHeight, newWidth, newHeight);
         }
 

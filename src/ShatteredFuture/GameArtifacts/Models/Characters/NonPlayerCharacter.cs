@@ -129,9 +129,9 @@ namespace ActionGame.GameArtifacts.Models.Characters
         public Rectangle GetCollisionAreaAtPosition(int x, int y)
         {
             int width = TileSet.DRAW_WIDTH;
-            int newWidth = (int)(width * 1);
+            int newWidth = width * 1;
             int newHeight = (int)(width * .5);
-            return new Rectangle((int)(x + (width - newWidth) / 2), y - newHeight, newWidth, newHeight);
+            return new Rectangle(x + (width - newWidth) / 2, y - newHeight, newWidth, newHeight);
         }
 
         public Rectangle GetDrawArea()
@@ -139,8 +139,8 @@ namespace ActionGame.GameArtifacts.Models.Characters
             int x = WorldPosition.PositionX;
             int y = WorldPosition.PositionY;
             int width = TileSet.DRAW_WIDTH;
-            int newWidth = (int)(width * 1);
-            int newHeight = (int)(width * 2);
+            int newWidth = width * 1;
+            int newHeight = width * 2;
             return new Rectangle(x + (width - newWidth), y - newHeight, newWidth, newHeight);
         }
 

@@ -84,7 +84,7 @@ namespace ActionGame.GameArtifacts.Models.WeaponSprites
       {
         WorldMapCell worldMapCell = gameData.GetWorldMapCell(WorldPosition);
         PhysicsEngine physicsEngine = new PhysicsEngine(this, worldMapCell, gameData.GameState);
-        physicsEngine.IgnoreObjects.Add((IMoveableObject)this.caster);
+        physicsEngine.IgnoreObjects.Add(this.caster);
         physicsEngine.IgnoreAllCollisions = true;
         physicsEngine.Update();
         this.lastMoveUpdate = gameTime.TotalGameTime;

@@ -83,12 +83,12 @@ namespace ActionGame.GameArtifacts.Models.WeaponSprites
       {
         WorldMapCell worldMapCell = gameData.GetWorldMapCell(WorldPosition);
         PhysicsEngine physicsEngine = new PhysicsEngine(this, worldMapCell, gameData.GameState);
-        physicsEngine.IgnoreObjects.Add((IMoveableObject)this.caster);
+        physicsEngine.IgnoreObjects.Add(this.caster);
         if(this.ignoredObjects != null)
         {
           foreach(IBattleObject ignored in this.ignoredObjects)
           {
-            physicsEngine.IgnoreObjects.Add((IMoveableObject)ignored);
+            physicsEngine.IgnoreObjects.Add(ignored);
           }
         }
 
