@@ -87,8 +87,6 @@ namespace ActionGame.GameArtifacts.Operators
         /// <param name="velocityY">Physics y</param>
         private bool CanMoveToLocation(double velocityX, double velocityY)
         {
-            MovementPhysics movementPhysics = moveableObject.MovementPhysics;
-            
             int newX = moveableObject.WorldPosition.PositionX + (int)velocityX;
             int newY = moveableObject.WorldPosition.PositionY + (int)velocityY;
 
@@ -198,7 +196,6 @@ namespace ActionGame.GameArtifacts.Operators
 
         private void MoveObject(double velocityX, double velocityY)
         {
-            MovementPhysics movementPhysics = moveableObject.MovementPhysics;
             //move it
             moveableObject.WorldPosition.PositionX += (int)velocityX;
             moveableObject.WorldPosition.PositionY += (int)velocityY;

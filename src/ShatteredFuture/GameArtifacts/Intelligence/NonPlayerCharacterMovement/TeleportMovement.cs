@@ -45,7 +45,6 @@ namespace ActionGame.GameArtifacts.Intelligence.NonPlayerCharacterMovement
         {
             if ((gameTime.TotalGameTime - lastMovementUpdate).TotalSeconds > 4)
             {
-                this.moveableObject.WorldPosition.Copy();
                 Random random = new Random();
                 WorldMapCell worldMapCell = this.gameData.GetWorldMapCell(this.gameData.GameState.Player.WorldPosition);
                 int playerX = this.gameData.GameState.Player.WorldPosition.PositionX;

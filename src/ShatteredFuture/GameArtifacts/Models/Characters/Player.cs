@@ -170,8 +170,6 @@ namespace ActionGame.GameArtifacts.Models.Characters
         private void CheckForDoorTransport()
         {
 
-            WorldMapCell currentCell = gameData.GetWorldMapCell(WorldPosition);
-
             Rectangle collisionArea = GetCurrentCollisionArea();
 
             bool canTransport = false;
