@@ -36,11 +36,11 @@ namespace ActionGame.GameArtifacts.Factories
         }
 
         /// <summary>
-        /// Creats a new game data.
+        /// Creates a new game data.
         /// </summary>
-        /// <param name="noLoadAfter">Tells whether the first world map cell is loaded after creating.</param>
+        /// <param name="loadFirstCell">Tells whether the first world map cell is loaded after creating.</param>
         /// <returns>A new Game Data object.</returns>
-        public GameData CreateNewGame(bool noLoadAfter = true)
+        public GameData CreateNewGame(bool loadFirstCell = true)
         {
             GameData result = new GameData();
             result.WorldMaps = this.gameContentManager.WorldMapRepository;
@@ -73,7 +73,7 @@ namespace ActionGame.GameArtifacts.Factories
             itemReceived = new Item(this.gameContentManager.ItemDefinitionRepository.GetContent(2), rawContentManager);
             result.GameState.Player.Inventory.AddItem(itemReceived, null);
 
-            if(noLoadAfter)
+            if(loadFirstCell)
             {
                 //Loads this cell.
                 WorldMapCellActivator worldMapCellActivator = new WorldMapCellActivator(result);

@@ -69,7 +69,7 @@ namespace ActionGame.UserInterface.Control
             }
 
             var selectable = this.GetSelectable();
-            var currentSelectedIndex = this.GetSelected();
+            var currentSelected = this.GetSelected();
             var indexOfSelected = 0;
 
             if (selectable.Count == 0)
@@ -77,13 +77,13 @@ namespace ActionGame.UserInterface.Control
                 return;
             }
 
-            if (currentSelectedIndex == null)
+            if (currentSelected == null)
             { 
                 selectable[0].IsSelected = true;
                 return;
             }
 
-            indexOfSelected = selectable.IndexOf(currentSelectedIndex);
+            indexOfSelected = selectable.IndexOf(currentSelected);
             indexOfSelected++;
 
             if (indexOfSelected >= selectable.Count)

@@ -284,12 +284,12 @@ namespace ActionGame.UserInterface.Screen
         /// <summary>
         /// Moves the selected item.
         /// </summary>
-        /// <param name="di">Index offset.</param>
-        private void MoveSelectedItem(int di)
+        /// <param name="indexOffset">Index offset.</param>
+        private void MoveSelectedItem(int indexOffset)
         {
             var oldIndex = this.selectedIndex;
 
-            this.selectedIndex += di;
+            this.selectedIndex += indexOffset;
             if (this.selectedIndex >= this.inventory.InventorySlots.Count)
             {
                 this.selectedIndex = this.selectedIndex - this.inventory.InventorySlots.Count;

@@ -59,13 +59,13 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
         {
             if ((gameTime.TotalGameTime - lastAttack).TotalSeconds > this.attackSpeed)
             {
-                PlayerFacer fieldFacing = new PlayerFacer(this.user, this.gameData.GameState);
-                fieldFacing.FacePlayerIfInArea();
+                PlayerFacer playerFacer = new PlayerFacer(this.user, this.gameData.GameState);
+                playerFacer.FacePlayerIfInArea();
 
-                if (fieldFacing.PlayerIsInRange())
+                if (playerFacer.PlayerIsInRange())
                 {
-                    AxeSlasher bashPuncher = new AxeSlasher(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack);
-                    bashPuncher.Do(this.user);
+                    AxeSlasher axeSlasher = new AxeSlasher(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack);
+                    axeSlasher.Do(this.user);
                     this.lastAttack = gameTime.TotalGameTime;
                 }
             }

@@ -59,10 +59,10 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
         {
             if ((gameTime.TotalGameTime - lastAttack).TotalSeconds > this.attackSpeed)
             {
-                PlayerFacer fieldFacing = new PlayerFacer(this.user, this.gameData.GameState);
-                fieldFacing.FacePlayerIfInArea();
+                PlayerFacer playerFacer = new PlayerFacer(this.user, this.gameData.GameState);
+                playerFacer.FacePlayerIfInArea();
 
-                if (fieldFacing.PlayerIsInRange())
+                if (playerFacer.PlayerIsInRange())
                 {
                     Puncher bashPuncher = new Puncher(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: false);
                     bashPuncher.Do(this.user);

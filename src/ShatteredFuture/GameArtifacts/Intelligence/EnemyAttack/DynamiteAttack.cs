@@ -60,12 +60,12 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
         {
             if ((gameTime.TotalGameTime - lastAttack).TotalSeconds > this.attackSpeed)
             {
-                IList<IBattleObject> affected = new List<IBattleObject>();
+                IList<IBattleObject> ignoredObjects = new List<IBattleObject>();
                 foreach (Enemy enemy in this.gameData.GameState.ActiveEnemies)
                 {
-                    affected.Add(enemy);
+                    ignoredObjects.Add(enemy);
                 }
-                DynamiteThrower dynamiteThrower = new DynamiteThrower(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack, ignoredObjects: affected);
+                DynamiteThrower dynamiteThrower = new DynamiteThrower(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack, ignoredObjects: ignoredObjects);
                 dynamiteThrower.Do(this.user);
                 this.lastAttack = gameTime.TotalGameTime;
             }

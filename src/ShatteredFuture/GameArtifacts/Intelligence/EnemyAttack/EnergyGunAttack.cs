@@ -61,14 +61,14 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
             if ((gameTime.TotalGameTime - lastAttack).TotalSeconds > this.attackSpeed)
             {
                 
-                IList<IBattleObject> affected = new List<IBattleObject>();
+                IList<IBattleObject> ignoredObjects = new List<IBattleObject>();
                 foreach (Enemy enemy in this.gameData.GameState.ActiveEnemies)
                 {
-                    affected.Add(enemy);
+                    ignoredObjects.Add(enemy);
                 }
                 
-                EnergyGunShooter gunPunch = new EnergyGunShooter(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack, ignoredObjects: affected);
-                gunPunch.Do(this.user);
+                EnergyGunShooter energyGunShooter = new EnergyGunShooter(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack, ignoredObjects: ignoredObjects);
+                energyGunShooter.Do(this.user);
                 this.lastAttack = gameTime.TotalGameTime;
             }
         }

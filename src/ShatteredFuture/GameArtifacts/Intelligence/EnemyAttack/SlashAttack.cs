@@ -59,10 +59,10 @@ namespace ActionGame.GameArtifacts.Intelligence.EnemyAttack
         {
             if ((gameTime.TotalGameTime - lastAttack).TotalSeconds > this.attackSpeed)
             {
-                PlayerFacer fieldFacing = new PlayerFacer(this.user, this.gameData.GameState);
-                fieldFacing.FacePlayerIfInArea();
+                PlayerFacer playerFacer = new PlayerFacer(this.user, this.gameData.GameState);
+                playerFacer.FacePlayerIfInArea();
 
-                if (fieldFacing.PlayerIsInRange())
+                if (playerFacer.PlayerIsInRange())
                 {
                     Slasher slasher = new Slasher(rawContentManager: this.rawContentManager, gameData: this.gameData, isFixedAttackPower: true, attackPower: this.user.CharacterStats.Attack);
                     slasher.Do(this.user);

@@ -86,11 +86,11 @@ namespace ActionGame.GameArtifacts.Intelligence.NonPlayerCharacterMovement
                 {
                     ObjectMover objectMover = new ObjectMover(this.moveableObject);
                     double velocity = ObjectMover.DEFAULT_PLAYER_VELOCITY / 1.5;
-                    double accearation = ObjectMover.DEFAULT_PLAYER_ACCELERATION;
+                    double acceleration = ObjectMover.DEFAULT_PLAYER_ACCELERATION;
                     objectMover.Move(
                         (Direction)directionChange,
                         velocity,
-                        accearation
+                        acceleration
                     );
                 }
 

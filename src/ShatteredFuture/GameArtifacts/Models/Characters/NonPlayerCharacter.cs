@@ -146,8 +146,8 @@ namespace ActionGame.GameArtifacts.Models.Characters
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            Rectangle drawRectange = new Rectangle(WorldPosition.PositionX, WorldPosition.PositionY - CharacterSet.DRAW_HEIGHT, CharacterSet.DRAW_WIDTH, CharacterSet.DRAW_HEIGHT);
-            spriteBatch.Draw(CharacterSet.CurrentTexture, drawRectange, Color.White);
+            Rectangle drawRectangle = new Rectangle(WorldPosition.PositionX, WorldPosition.PositionY - CharacterSet.DRAW_HEIGHT, CharacterSet.DRAW_WIDTH, CharacterSet.DRAW_HEIGHT);
+            spriteBatch.Draw(CharacterSet.CurrentTexture, drawRectangle, Color.White);
         }
 
 

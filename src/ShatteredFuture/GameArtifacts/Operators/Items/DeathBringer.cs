@@ -32,10 +32,10 @@ namespace ActionGame.GameArtifacts.Operators.Items
             {
                 Enemy enemy = (Enemy)source;
                 //roll for item drops from enemy inventory
-                double q = new Random().NextDouble();
+                double dropRoll = new Random().NextDouble();
                 foreach (var itemContainer in enemy.Inventory)
                 {
-                    if (q <= itemContainer.ChanceToDrop)
+                    if (dropRoll <= itemContainer.ChanceToDrop)
                     {
                         var itemSprite = new GameArtifacts.Models.Items.ItemSprite(this.gameContentManager, this.rawContentManager, this.gameData, enemy.WorldPosition, itemContainer.ItemKey, itemContainer.Quantity);
                         gameData.GameState.ActiveItemSprites.Add(itemSprite);

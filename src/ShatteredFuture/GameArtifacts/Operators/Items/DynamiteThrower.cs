@@ -42,47 +42,47 @@ namespace ActionGame.GameArtifacts.Operators.Items
             WorldPosition location = null;
             int dynamiteSize = 64;
             //place 8 in a ring around the caster
-            int dynamiteRingOffest = 4;
+            int dynamiteRingOffset = 4;
             int centerOffsetX = -8;
             int centerOffsetY = 0 + 0;
             location = caster.WorldPosition.Copy();
-            location.PositionX += dynamiteSize + dynamiteRingOffest + centerOffsetX;
+            location.PositionX += dynamiteSize + dynamiteRingOffset + centerOffsetX;
             location.PositionY += centerOffsetY;
             explosionMaker.Do(location, attackPower, dynamiteSize);
 
             location = caster.WorldPosition.Copy();
-            location.PositionX += -1 * dynamiteSize + 16 + (-1 * dynamiteRingOffest) + centerOffsetX;
+            location.PositionX += -1 * dynamiteSize + 16 + (-1 * dynamiteRingOffset) + centerOffsetX;
             location.PositionY += centerOffsetY;
             explosionMaker.Do(location, attackPower, dynamiteSize);
 
             location = caster.WorldPosition.Copy();
             location.PositionX += 8 + centerOffsetX;
-            location.PositionY += -1 * dynamiteSize + 8 + (-1 * dynamiteRingOffest) + centerOffsetY;
+            location.PositionY += -1 * dynamiteSize + 8 + (-1 * dynamiteRingOffset) + centerOffsetY;
             explosionMaker.Do(location, attackPower, dynamiteSize);
 
             location = caster.WorldPosition.Copy();
             location.PositionX += 8 + centerOffsetX;
-            location.PositionY += 1 * dynamiteSize - 12 + (1 * dynamiteRingOffest) + centerOffsetY;
+            location.PositionY += 1 * dynamiteSize - 12 + (1 * dynamiteRingOffset) + centerOffsetY;
             explosionMaker.Do(location, attackPower, dynamiteSize);
 
             location = caster.WorldPosition.Copy();
-            location.PositionX += 1 * dynamiteSize + (1 * dynamiteRingOffest) + centerOffsetX;
-            location.PositionY += 1 * dynamiteSize - 12 + (1 * dynamiteRingOffest) + centerOffsetY;
+            location.PositionX += 1 * dynamiteSize + (1 * dynamiteRingOffset) + centerOffsetX;
+            location.PositionY += 1 * dynamiteSize - 12 + (1 * dynamiteRingOffset) + centerOffsetY;
             explosionMaker.Do(location, attackPower, dynamiteSize);
 
             location = caster.WorldPosition.Copy();
-            location.PositionX += -1 * dynamiteSize + 16 + (-1 * dynamiteRingOffest) + centerOffsetX;
-            location.PositionY += 1 * dynamiteSize - 12 + (1 * dynamiteRingOffest) +  centerOffsetY;
+            location.PositionX += -1 * dynamiteSize + 16 + (-1 * dynamiteRingOffset) + centerOffsetX;
+            location.PositionY += 1 * dynamiteSize - 12 + (1 * dynamiteRingOffset) +  centerOffsetY;
             explosionMaker.Do(location, attackPower, dynamiteSize);
 
             location = caster.WorldPosition.Copy();
-            location.PositionX += 1 * dynamiteSize + (1 * dynamiteRingOffest) + centerOffsetX;
-            location.PositionY += -1 * dynamiteSize + 8 + (-1 * dynamiteRingOffest) + centerOffsetY;
+            location.PositionX += 1 * dynamiteSize + (1 * dynamiteRingOffset) + centerOffsetX;
+            location.PositionY += -1 * dynamiteSize + 8 + (-1 * dynamiteRingOffset) + centerOffsetY;
             explosionMaker.Do(location, attackPower, dynamiteSize);
 
             location = caster.WorldPosition.Copy();
-            location.PositionX += -1 * dynamiteSize + 16 + (-1 * dynamiteRingOffest) + centerOffsetX;
-            location.PositionY += -1 * dynamiteSize + 8 + (-1 * dynamiteRingOffest) + centerOffsetY;
+            location.PositionX += -1 * dynamiteSize + 16 + (-1 * dynamiteRingOffset) + centerOffsetX;
+            location.PositionY += -1 * dynamiteSize + 8 + (-1 * dynamiteRingOffset) + centerOffsetY;
             explosionMaker.Do(location, attackPower, dynamiteSize);
         }
     }

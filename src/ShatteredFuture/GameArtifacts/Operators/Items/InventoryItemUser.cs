@@ -24,18 +24,18 @@ namespace ActionGame.GameArtifacts.Operators.Items
         {
             if (item.Key == 0)
             {
-                BombDropper drop = new BombDropper(this.rawContentManager, this.gameData, item.IsFixedPower, item.Power);
-                drop.Do(this.user);
+                BombDropper bombDropper = new BombDropper(this.rawContentManager, this.gameData, item.IsFixedPower, item.Power);
+                bombDropper.Do(this.user);
             }
             else if (item.Key == 1)
             {
-                TomahawkThrower drop = new TomahawkThrower(this.rawContentManager, this.gameData, item.IsFixedPower, item.Power);
-                drop.Do(this.user);
+                TomahawkThrower tomahawkThrower = new TomahawkThrower(this.rawContentManager, this.gameData, item.IsFixedPower, item.Power);
+                tomahawkThrower.Do(this.user);
             }
             else if (item.Key == 2)
             {
-                Puncher drop = new Puncher(this.rawContentManager, this.gameData, item.IsFixedPower, item.Power);
-                drop.Do(this.user);
+                Puncher puncher = new Puncher(this.rawContentManager, this.gameData, item.IsFixedPower, item.Power);
+                puncher.Do(this.user);
             }
             else if ((item.Key == 3) || (item.Key == 7))
             {
