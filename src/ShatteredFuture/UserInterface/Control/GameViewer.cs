@@ -154,7 +154,7 @@ namespace ActionGame.UserInterface.Control
         private void DrawPlotText(SpriteBatch spriteBatch, GameTime gameTime)
         {
             PlotItem plotItem = gameData.GameState.ActivatedPlotItem;
-            if (plotItem != null && plotItem.Type == 0)
+            if (plotItem != null && plotItem.Type == PlotItem.Types.Text)
             {
                 Texture2D texture = rawContentManager.TextureRepository.GetContent("textures\\ui\\dialog-event");
                 Rectangle rectObject = new Rectangle(105, 200, 494, 148);
