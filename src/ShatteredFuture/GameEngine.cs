@@ -44,7 +44,7 @@ namespace ActionGame
             Content.RootDirectory = "Content/bin";
             Window.Title = "Shattered Future";
 
-            Microsoft.Xna.Framework.Media.MediaPlayer.Volume = 0.05f;
+            MediaPlayer.Volume = 0.05f;
             SoundEffect.MasterVolume = 0.05f;
 
 
@@ -110,9 +110,9 @@ namespace ActionGame
             this.GameContentManager = new DefaultGameContentManager(this.RawContentManager);
 
             DateTime game_end = DateTime.Now;
-            System.Console.WriteLine("GameEngine.LoadContent - Completed");
-            System.Console.WriteLine($"Raw  {(raw_end - raw_start).TotalSeconds}");
-            System.Console.WriteLine($"Game {(game_end - raw_end).TotalSeconds}");
+            Console.WriteLine("GameEngine.LoadContent - Completed");
+            Console.WriteLine($"Raw  {(raw_end - raw_start).TotalSeconds}");
+            Console.WriteLine($"Game {(game_end - raw_end).TotalSeconds}");
 
             ChangeResolution();
         }

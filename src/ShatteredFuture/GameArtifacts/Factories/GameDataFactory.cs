@@ -50,15 +50,15 @@ namespace ActionGame.GameArtifacts.Factories
             GameState gameState = new GameState();
             result.GameState = gameState;
             PlayerDefinition playerDefinition = this.gameContentManager.PlayerDefinitionRepository.GetContent(0);
-            gameState.Player = new ActionGame.GameArtifacts.Models.Characters.Player(result);
+            gameState.Player = new Player(result);
             gameState.Player.CharacterSet = this.gameContentManager.CharacterSetRepository.GetContent(0).Copy();
-            gameState.Player.WorldPosition = new GameResources.Models.WorldPosition()
+            gameState.Player.WorldPosition = new WorldPosition()
             {
                 WorldMapKey = playerDefinition.StartPosition.WorldMapKey,
                 WorldCellX = playerDefinition.StartPosition.WorldCellX,
                 WorldCellY = playerDefinition.StartPosition.WorldCellY,
-                PositionX = playerDefinition.StartPosition.PositionX * GameResources.Models.TileSet.DRAW_WIDTH,
-                PositionY = playerDefinition.StartPosition.PositionY * GameResources.Models.TileSet.DRAW_HEIGHT + GameResources.Models.TileSet.DRAW_HEIGHT
+                PositionX = playerDefinition.StartPosition.PositionX * TileSet.DRAW_WIDTH,
+                PositionY = playerDefinition.StartPosition.PositionY * TileSet.DRAW_HEIGHT + TileSet.DRAW_HEIGHT
             };
             gameState.Player.MovementPhysics = new MovementPhysics();
             gameState.Player.CharacterStats = new CharacterStats()

@@ -2,7 +2,9 @@ using System;
 using ActionGame.GameArtifacts.Models.Game;
 using ActionGame.GameArtifacts.Models.Characters;
 using ActionGame.GameArtifacts.Models.Items;
+using ActionGame.GameResources.Manager;
 using ActionGame.GameResources.Models;
+using ActionGame.RawResources.Manager;
 
 namespace ActionGame.GameArtifacts.Operators
 {
@@ -18,8 +20,8 @@ namespace ActionGame.GameArtifacts.Operators
         public void GoToNextItem()
         {
             GameState gameState = gameData.GameState;
-            ActionGame.GameResources.Manager.IGameContentManager contentManager = gameData.GameContentManager;
-            ActionGame.RawResources.Manager.IRawContentManager rawContentManager = gameData.RawContentManager;
+            IGameContentManager contentManager = gameData.GameContentManager;
+            IRawContentManager rawContentManager = gameData.RawContentManager;
 
             if (gameState.ActivatedNonPlayerCharacter != null)
             {

@@ -11,7 +11,7 @@ namespace ActionGame.UserInterface.Screen
     {
         private IScreenController screenController;
 
-        private ActionGame.UserInterface.Control.Label saveResult;
+        private Label saveResult;
 
         private System.TimeSpan lastMovementInput;
 

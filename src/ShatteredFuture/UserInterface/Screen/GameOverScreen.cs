@@ -10,7 +10,7 @@ namespace ActionGame.UserInterface.Screen
     public class GameOverScreen : Screen
     {
         private IScreenController screenController;
-        private ActionGame.UserInterface.Control.Label saveResult;
+        private Label saveResult;
         private System.TimeSpan lastMovementInput;
         private System.TimeSpan lastActionInput;
 

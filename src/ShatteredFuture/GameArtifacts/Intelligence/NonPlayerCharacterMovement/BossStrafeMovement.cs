@@ -9,13 +9,13 @@ namespace ActionGame.GameArtifacts.Intelligence.NonPlayerCharacterMovement
     public class BossStrafeMovement : INonPlayerCharacterMovement
     {
         private ICharacter moveableObject;
-        private ActionGame.GameArtifacts.Operators.ObjectMover.Direction faceDirection;
+        private ObjectMover.Direction faceDirection;
         private TimeSpan lastMovementUpdate;
-        private ActionGame.GameArtifacts.Operators.ObjectMover.Direction movementDirection;
+        private ObjectMover.Direction movementDirection;
 
         private bool checkForDirectionChange;
 
-        public BossStrafeMovement(ICharacter moveableObject, ActionGame.GameArtifacts.Operators.ObjectMover.Direction faceDirection)
+        public BossStrafeMovement(ICharacter moveableObject, ObjectMover.Direction faceDirection)
         {
             this.moveableObject = moveableObject;
 

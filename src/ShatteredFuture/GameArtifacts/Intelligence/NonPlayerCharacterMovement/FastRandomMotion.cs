@@ -8,7 +8,7 @@ namespace ActionGame.GameArtifacts.Intelligence.NonPlayerCharacterMovement
     public class FastRandomMotion : INonPlayerCharacterMovement
     {
         private IMoveableObject moveableObject;
-        private ActionGame.GameArtifacts.Operators.ObjectMover.Direction? lastDirection;
+        private ObjectMover.Direction? lastDirection;
         private TimeSpan lastDirectionChange;
         private int continuousCounter;
 

@@ -1,5 +1,6 @@
 using ActionGame.GameResources.Models;
-using Newtonsoft.Json;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 
 namespace ActionGame.GameArtifacts.Models.Characters
 {
@@ -8,11 +9,11 @@ namespace ActionGame.GameArtifacts.Models.Characters
         WorldPosition WorldPosition { get; set; }
         MovementPhysics MovementPhysics { get; set; }
 
-        Microsoft.Xna.Framework.Rectangle GetCurrentCollisionArea();
-        Microsoft.Xna.Framework.Rectangle GetCollisionAreaAtPosition(int x, int y);
-        Microsoft.Xna.Framework.Rectangle GetDrawArea();
+        Rectangle GetCurrentCollisionArea();
+        Rectangle GetCollisionAreaAtPosition(int x, int y);
+        Rectangle GetDrawArea();
 
-        void Update(Microsoft.Xna.Framework.GameTime gameTime);
-        void Draw(Microsoft.Xna.Framework.Graphics.SpriteBatch spriteBatch);
+        void Update(GameTime gameTime);
+        void Draw(SpriteBatch spriteBatch);
     }
 }

@@ -23,8 +23,8 @@ namespace ActionGame.GameArtifacts.Models.WeaponSprites
     private IList<Texture2D> textures;
     private int frame;
     private int size;
-    private System.TimeSpan lastFrameUpdateTime;
-    private System.TimeSpan creationTime;
+    private TimeSpan lastFrameUpdateTime;
+    private TimeSpan creationTime;
     private IList<IBattleObject> ignoredObjects;
 
     public Explosion(IRawContentManager rawContentManager, GameData gameData,

@@ -25,9 +25,9 @@ namespace ActionGame.GameArtifacts.Models.WeaponSprites
     private IList<Texture2D> textures;
     private int frame;
     private readonly int size = 32;
-    private System.TimeSpan lastFrameUpdateTime;
-    private System.TimeSpan creationTime;
-    private System.TimeSpan lastMoveUpdate;
+    private TimeSpan lastFrameUpdateTime;
+    private TimeSpan creationTime;
+    private TimeSpan lastMoveUpdate;
     private IList<IBattleObject> ignoredObjects;
 
     public Fire(IRawContentManager rawContentManager, GameData gameData,

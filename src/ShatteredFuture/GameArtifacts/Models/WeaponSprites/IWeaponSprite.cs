@@ -1,6 +1,5 @@
 using ActionGame.GameArtifacts.Models.Characters;
 using ActionGame.GameResources.Models;
-using Newtonsoft.Json;
 
 namespace ActionGame.GameArtifacts.Models.WeaponSprites
 {

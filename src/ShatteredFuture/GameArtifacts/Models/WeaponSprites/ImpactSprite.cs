@@ -17,7 +17,7 @@ namespace ActionGame.GameArtifacts.Models.WeaponSprites
     private IList<Texture2D> textures;
     private int frame;
     private readonly int size = 32;
-    private System.TimeSpan lastFrameUpdateTime;
+    private TimeSpan lastFrameUpdateTime;
 
     public ImpactSprite(IRawContentManager rawContentManager, WorldPosition worldPosition)
     {

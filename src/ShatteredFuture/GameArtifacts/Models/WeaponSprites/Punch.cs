@@ -22,9 +22,9 @@ namespace ActionGame.GameArtifacts.Models.WeaponSprites
     private int frame;
     public readonly int SIZE = 32;
     private int attack;
-    private System.TimeSpan lastFrameUpdateTime;
+    private TimeSpan lastFrameUpdateTime;
     private bool hasDamaged;
-    private System.TimeSpan creationTime;
+    private TimeSpan creationTime;
 
     public Punch(IRawContentManager rawContentManager, GameData gameData, IBattleObject caster, WorldPosition worldPosition, int attack)
     {
