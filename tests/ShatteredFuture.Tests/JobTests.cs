@@ -21,7 +21,7 @@ using static ShatteredFuture.Tests.GameFixture;
 
 namespace ShatteredFuture.Tests
 {
-    /// <summary>One test for each job in JOBS.md, through the engine's own screens on the shipped data.</summary>
+    /// <summary>One test for each thing a player does, through the engine's own screens on the shipped data.</summary>
     [Collection("Game")]
     public class JobTests
     {

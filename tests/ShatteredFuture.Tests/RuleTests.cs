@@ -13,7 +13,7 @@ using static ShatteredFuture.Tests.GameFixture;
 
 namespace ShatteredFuture.Tests
 {
-    /// <summary>The rules the jobs rest on, grouped by the part that holds them.</summary>
+    /// <summary>The rules that play rests on, grouped by the part that holds them.</summary>
     [Collection("Game")]
     public class RuleTests
     {
