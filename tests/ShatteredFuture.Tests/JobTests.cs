@@ -116,6 +116,11 @@ namespace ShatteredFuture.Tests
                 Assert.Contains(pixels[240 * 704 + 432], new[] { new Color(40, 90, 200), new Color(70, 130, 240) });
                 AssertColor(pixels, 400, 375, 45, 45, 45);
                 AssertColor(pixels, 50, 368, 255, 200, 150);
+
+                var comparer = new MoveableObjectComparer();
+                NonPlayerCharacter elder = gameData.GameState.ActiveNonPlayerCharacters[0];
+                PlaceAt(player, 5, 3);
+                Assert.Equal(-comparer.Compare(player, elder), comparer.Compare(elder, player));
             });
         }
 
@@ -239,6 +244,11 @@ namespace ShatteredFuture.Tests
                 gameData.Update(At(1));
                 Assert.DoesNotContain(state.ActiveNonPlayerCharacters, npc => npc.HideIfVariableTrue == "gate_open");
                 Assert.Contains(state.ActiveNonPlayerCharacters, npc => npc.ShowIfVariableTrue == "gate_open");
+
+                Assert.True(new NonPlayerCharacterActivator(gameData).ActivateNonPlayerCharacter(NonPlayerCharacterDefinition.Activation.Command));
+                plot.GoToNextItem();
+                plot.GoToNextItem();
+                Assert.Single(state.ActiveNonPlayerCharacters, npc => npc.ShowIfVariableTrue == "gate_open");
             });
         }
 
@@ -377,8 +387,10 @@ namespace ShatteredFuture.Tests
 
                 Enter(gameData, 1, 0, 0, 3, 5);
                 Assert.Equal(6, state.ActiveEnemies.Count);
+                state.ActiveEnemies.Single(e => e.HideIfVariableTrue == "boss_dead").CharacterStats.Health = 0;
                 gameData.Update(At(2));
                 Assert.DoesNotContain(state.ActiveEnemies, e => e.HideIfVariableTrue == "boss_dead");
+                Assert.Empty(state.ActiveItemSprites);
             });
         }
 

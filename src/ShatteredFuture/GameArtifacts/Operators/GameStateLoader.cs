@@ -18,7 +18,7 @@ namespace ActionGame.GameArtifacts.Operators
 
         public bool Load()
         {
-            IsolatedStorageFile file = IsolatedStorageFile.GetUserStoreForApplication();
+            using IsolatedStorageFile file = IsolatedStorageFile.GetUserStoreForApplication();
             IsolatedStorageFileStream fileStream = null;
             String filename = "actiongame.sav";
             

@@ -19,7 +19,7 @@ namespace ActionGame.GameArtifacts.Operators
 
         public bool Save()
         {
-            IsolatedStorageFile file = IsolatedStorageFile.GetUserStoreForApplication();
+            using IsolatedStorageFile file = IsolatedStorageFile.GetUserStoreForApplication();
             IsolatedStorageFileStream fileStream = null;
             String filename = "actiongame.sav";
             

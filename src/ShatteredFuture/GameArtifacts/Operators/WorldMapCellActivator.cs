@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 using ActionGame.GameResources.Models;
 using ActionGame.GameArtifacts.Models.Game;
@@ -78,10 +79,11 @@ namespace ActionGame.GameArtifacts.Operators
         public void ActivateNonPlayerCharactersForVariableSetTrue(string variable, WorldMapCell worldMapCell, WorldPosition cellPosition)
         {
             GameState gameState = this.gameData.GameState;
+            bool alreadyShown = gameState.ActiveNonPlayerCharacters.Any(npc => variable.Equals(npc.ShowIfVariableTrue));
 
             foreach (NonPlayerCharacterDefinition definition in worldMapCell.NonPlayerCharacterDefinitions)
             {
-                if (definition.ShowIfVariableTrue.Equals(variable))
+                if (!alreadyShown && definition.ShowIfVariableTrue.Equals(variable))
                 {
                     NonPlayerCharacter npc = new NonPlayerCharacter(definition, gameData.GameContentManager, cellPosition, this.gameData);
                     gameState.ActiveNonPlayerCharacters.Add(npc);

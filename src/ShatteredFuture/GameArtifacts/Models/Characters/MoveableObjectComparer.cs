@@ -20,6 +20,10 @@ namespace ActionGame.GameArtifacts.Models.Characters
                 {
                     return 1;
                 }
+                else if (m1.WorldPosition.PositionX > m2.WorldPosition.PositionX)
+                {
+                    return -1;
+                }
                 else
                 {
                     return 0;

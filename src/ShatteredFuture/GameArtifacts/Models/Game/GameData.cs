@@ -57,6 +57,7 @@ namespace ActionGame.GameArtifacts.Models.Game
                         {
                             this.GameState.ActiveEnemies.Remove(enemy);
                             i--;
+                            continue;
                         }
                     }
                     enemy.Update(gameTime);
