@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using ActionGame.GameArtifacts.Models.Characters;
 using ActionGame.GameArtifacts.Models.Game;
@@ -6,6 +8,7 @@ using ActionGame.GameArtifacts.Models.Items;
 using ActionGame.GameArtifacts.Operators;
 using ActionGame.GameArtifacts.Operators.Characters;
 using ActionGame.GameResources.Models;
+using ActionGame.GameResources.Repository;
 using ActionGame.RawResources.Manager;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -161,6 +164,24 @@ namespace ShatteredFuture.Tests
                 Assert.Equal("0,Slime,2,4,10,4,0,0,1.5,4::0.6|0:3:0.4,,", slime.ToCsvString());
                 Assert.Null(slime.Inventory[0].Quantity);
                 Assert.Equal(3, slime.Inventory[1].Quantity);
+
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    Assert.Equal("0,Slime,2,4,10,4,0,0,1.5,4::0.6|0:3:0.4,,", new FileEnemyDefinitionRepository("enemies.csv").GetContent(0).ToCsvString());
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
+                string path = Path.GetTempFileName();
+                File.WriteAllLines(path, new[] { EnemyDefinition.GetCsvTitle(), "0,Slime,2,4,10,4,0,0,1.5,4|0:3,," });
+                Assert.Equal("0,Slime,2,4,10,4,0,0,1.5,4::0|0:3:0,,", new FileEnemyDefinitionRepository(path).GetContent(0).ToCsvString());
+                File.WriteAllLines(path, new[] { "Key,TextureKey", "x,0" });
+                Assert.Throws<FormatException>(() => new FileCharacterSetRepository(null, path));
+                File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+                File.Delete(path);
             });
         }
 

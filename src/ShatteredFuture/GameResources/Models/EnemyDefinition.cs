@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace ActionGame.GameResources.Models
@@ -48,7 +49,7 @@ namespace ActionGame.GameResources.Models
             csvString.Append(',');
             csvString.Append(this.AttackKey);
             csvString.Append(',');
-            csvString.Append(this.AttackSpeed);
+            csvString.Append(this.AttackSpeed.ToString(CultureInfo.InvariantCulture));
             csvString.Append(',');
             csvString.Append(this.InventoryToString());
             csvString.Append(',');
@@ -73,7 +74,7 @@ namespace ActionGame.GameResources.Models
                     csvString.Append(itemContainer.Quantity.Value.ToString());
                 }
                 csvString.Append(":");
-                csvString.Append(itemContainer.ChanceToDrop.ToString());
+                csvString.Append(itemContainer.ChanceToDrop.ToString(CultureInfo.InvariantCulture));
                 if (i != Inventory.Count - 1)
                 {
                     csvString.Append("|");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using ActionGame.GameResources.Models;
 
@@ -36,11 +37,10 @@ namespace ActionGame.GameResources.Repository
 
         private void Load(string filename)
         {
-            StreamReader reader = null;
             string line = null;
             string[] split = null;
 
-            reader = new StreamReader(File.OpenRead(filename));
+            using StreamReader reader = new StreamReader(File.OpenRead(filename));
 
             //Jump past the header
             reader.ReadLine();
@@ -72,7 +72,7 @@ namespace ActionGame.GameResources.Repository
                 Attack = int.Parse(lineContents[5]),
                 Defence = int.Parse(lineContents[6]),
                 AttackKey = int.Parse(lineContents[7]),
-                AttackSpeed = double.Parse(lineContents[8]),
+                AttackSpeed = double.Parse(lineContents[8], CultureInfo.InvariantCulture),
                 VariableToSetTrueUponDeath = lineContents[10],
                 HideIfVariableTrue = lineContents[11]
             };
@@ -86,7 +86,7 @@ namespace ActionGame.GameResources.Repository
                     ItemContainer itemContainer = new ItemContainer()
                     {
                         ItemKey = int.Parse(itemDetails[0]),
-                        ChanceToDrop = double.Parse(itemDetails[2])
+                        ChanceToDrop = itemDetails.Length > 2 ? double.Parse(itemDetails[2], CultureInfo.InvariantCulture) : 0
                     };
                     if (itemDetails.Length > 1 && !itemDetails[1].Equals(""))
                     {

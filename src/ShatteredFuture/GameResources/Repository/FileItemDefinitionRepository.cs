@@ -36,11 +36,10 @@ namespace ActionGame.GameResources.Repository
 
         private void Load(string filename)
         {
-            StreamReader reader = null;
             string line = null;
             string[] split = null;
 
-            reader = new StreamReader(File.OpenRead(filename));
+            using StreamReader reader = new StreamReader(File.OpenRead(filename));
 
             //Jump past the header
             reader.ReadLine();

@@ -36,13 +36,12 @@ namespace ActionGame.GameResources.Repository
 
         private void Load(string filename)
         {
-            StreamReader reader = null;
             string line = null;
             string[] split = null;
             PlayerDefinition playerDefinition = new PlayerDefinition();
             playerDefinition.StartPosition = new WorldPosition();
 
-            reader = new StreamReader(File.OpenRead(filename));
+            using StreamReader reader = new StreamReader(File.OpenRead(filename));
 
             //Jump past the header
             reader.ReadLine();

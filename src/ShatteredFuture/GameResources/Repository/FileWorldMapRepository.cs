@@ -42,11 +42,10 @@ namespace ActionGame.GameResources.Repository
 
         private void Load(string filename)
         {
-            StreamReader reader = null;
             string line = null;
             string[] split = null;
 
-            reader = new StreamReader(File.OpenRead(filename));
+            using StreamReader reader = new StreamReader(File.OpenRead(filename));
 
             //Jump past the header
             reader.ReadLine();
@@ -95,12 +94,11 @@ namespace ActionGame.GameResources.Repository
             int gridTileX = 0;
             int gridTileY = 0;
 
-            StreamReader reader = null;
             string fileContent = null;
             string[] fileContentSplit = null;
             string[] csvContentSplit = null;
 
-            reader = new StreamReader(File.OpenRead(filename));
+            using StreamReader reader = new StreamReader(File.OpenRead(filename));
 
             while ((fileContent = reader.ReadLine()) != null)
             {                

@@ -42,11 +42,10 @@ namespace ActionGame.RawResources.Manager
 
         private void LoadKeys(string filename)
         {
-            StreamReader reader = null;
             string line = null;
             string[] split = null;
 
-            reader = new StreamReader(File.OpenRead(filename));
+            using StreamReader reader = new StreamReader(File.OpenRead(filename));
 
             //Jump past the header
             reader.ReadLine();
