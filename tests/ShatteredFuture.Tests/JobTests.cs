@@ -14,8 +14,10 @@ using ActionGame.GameArtifacts.Operators.Items;
 using ActionGame.GameResources.Models;
 using ActionGame.RawResources.Manager;
 using ActionGame.UserInterface.Control;
+using ActionGame.UserInterface.Helper;
 using ActionGame.UserInterface.Screen;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 using static ShatteredFuture.Tests.GameFixture;
 
@@ -217,6 +219,8 @@ namespace ShatteredFuture.Tests
                 plot.GoToNextItem();
                 Assert.Equal(PlotItem.Types.Text, state.ActivatedPlotItem.Type);
                 Assert.StartsWith("Welcome", state.ActivatedPlotItem.Value);
+                SpriteFont font = game.Engine.RawContentManager.FontRepository.GetContent("fonts\\Normal");
+                Assert.All(TextHelper.GetCroppedText(state.ActivatedPlotItem.Value, font, 460).Split('\n'), line => Assert.True(font.MeasureString(line).X <= 460, line));
                 game.Engine.ChangeScreen(Screen.ScreenType.Game);
                 AssertColor(game.Draw(game.GetScreen(Screen.ScreenType.Game)), 110, 340, 30, 30, 110);
 
@@ -448,6 +452,12 @@ namespace ShatteredFuture.Tests
                 Color[] pixels = game.Draw(screen);
                 AssertColor(pixels, 330, 65, 240, 60, 60);
                 AssertColor(pixels, 365, 65, 130, 130, 130);
+
+                inventory.InventorySlots.RemoveAt(1);
+                game.Engine.ChangeScreen(Screen.ScreenType.Inventory);
+                call("MoveSelectedItem", new object[] { -2 });
+                call("SetSlot1", null);
+                Assert.Equal(1, inventory.Slot1.Item.Key);
             });
         }
 

@@ -27,8 +27,8 @@ namespace ActionGame.UserInterface.Helper
 
             if ((int)measure.X > maxWidth)
             {
-                var width = (int)measure.X / raw.Length;
-                var maxCharCount = maxWidth / width;
+                var width = measure.X / raw.Length;
+                var maxCharCount = (int)(maxWidth / width);
                 string[] splitString = raw.Split(' ');
 
                 cropped = string.Empty;

@@ -299,7 +299,7 @@ namespace ActionGame.UserInterface.Screen
                 this.selectedIndex = this.inventory.InventorySlots.Count + this.selectedIndex;
             }
 
-            if (this.selectedIndex >= this.inventory.InventorySlots.Count)
+            if (this.selectedIndex >= this.inventory.InventorySlots.Count || this.selectedIndex < 0)
             {
                 this.selectedIndex = oldIndex;
                 return;
